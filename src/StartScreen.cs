@@ -41,6 +41,7 @@ namespace ReclameCutter
                 filepath = openFileDialog1.FileName;
                 StreamReader reader = new StreamReader(openFileDialog1.OpenFile());
                 string ConfigFileString = reader.ReadToEnd();
+                reader.Close();
                 ConfigFile = File.ReadAllLines(filepath);
 
                 for (int i = 0; i < ConfigFile.Length; i++)
@@ -112,6 +113,7 @@ namespace ReclameCutter
 
             if(image.Width != image.Height)
             {
+                Bitmap original = image;
                 if (image.Width < image.Height)
                 {                    
                     // The image is cropped to its shorter side, so it is never scaled up.
@@ -121,6 +123,7 @@ namespace ReclameCutter
                 {
                     image = MakeSquarePhoto(image, image.Height);
                 }
+                original.Dispose();
             }
 
             imageSearcher.bmpSearchImage = image;
@@ -143,6 +146,7 @@ namespace ReclameCutter
             this.Close();
 
             imageSearcher.btnSearchImageList_Click(sender, e);
+            image.Dispose();
 
             //Create Output window that keeps track of the progress
             ProgressFinished progressFinished = new ProgressFinished();
@@ -167,7 +171,7 @@ namespace ReclameCutter
 
             Graphics g = Graphics.FromImage(square);
             // White shows through wherever the drawn image is transparent.
-            g.FillRectangle(new SolidBrush(Color.White), 0, 0, size, size);
+            g.FillRectangle(Brushes.White, 0, 0, size, size);
             int paddY = 0, paddX = 0;
 
             // find biggest side
@@ -185,6 +189,7 @@ namespace ReclameCutter
             // draw image
             g.DrawImage(bmp, new Rectangle(0, 0, size, size), new Rectangle(paddX, paddY, bmp.Width - paddX * 2, bmp.Height - paddY * 2), GraphicsUnit.Pixel);
 
+            g.Dispose();
             return square;
         }
 
