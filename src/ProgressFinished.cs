@@ -5,7 +5,6 @@ using ReverseImageSearch;
 using System;
 using System.Diagnostics;
 using System.Windows.Forms;
-using MediaToolkit;
 
 namespace ReclameCutter
 {
