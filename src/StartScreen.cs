@@ -27,7 +27,6 @@ namespace ReclameCutter
 
         private void SelectVideo_Click(object sender, EventArgs e)
         {
-            string input = string.Empty;
             string filepath = string.Empty;
             OpenFileDialog openFileDialog1 = new OpenFileDialog();
             openFileDialog1.InitialDirectory = "c:\\";
@@ -39,9 +38,6 @@ namespace ReclameCutter
             if (dr == DialogResult.OK)
             {
                 filepath = openFileDialog1.FileName;
-                StreamReader reader = new StreamReader(openFileDialog1.OpenFile());
-                string ConfigFileString = reader.ReadToEnd();
-                reader.Close();
                 ConfigFile = File.ReadAllLines(filepath);
 
                 for (int i = 0; i < ConfigFile.Length; i++)
