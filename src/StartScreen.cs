@@ -83,7 +83,7 @@ namespace ReclameCutter
                         Directory.CreateDirectory(ExtractedOutputFilePath + "\\Extracted");
                     }
                     // The name holds the second offset, so image-7.jpeg is the frame at 7 s.
-                    var outputFile = new MediaFile { Filename = $"{ExtractedOutputFilePath + "\\Extracted"}\\image-{i}.jpeg" };
+                    var outputFile = new MediaFile { Filename = $"{ExtractedOutputFilePath}\\Extracted\\image-{i}.jpeg" };
 
                     engine.GetThumbnail(inputFile, outputFile, options);
 
